@@ -1103,6 +1103,12 @@ namespace module81
 			}
 		}
 
+		//获取软件的状态
+		private void GetUseSoftState(string EntNo,string CpuCode,string SoftId,out DateTime UseEndTime)
+		{
+			softstate = new NTSoftReg.SoftWareRegister().GetSoftState(EntNo,CpuCode,SoftId,out UseEndTime);
+		}
+
 		#endregion
 
 		private void button1_Click(object sender, System.EventArgs e)

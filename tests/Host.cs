@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Mono.Data.Sqlite;
+using module0;
+using module81;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace tests
+{
+	// A window the program opens, and what the test does with it.
+	public class Reply
+	{
+		public string Caption;
+		public Action<Form> Action;
+
+		public Reply(string caption, Action<Form> action)
+		{
+			Caption = caption;
+			Action = action;
+		}
+
+		public static Reply Close(string caption)
+		{
+			return new Reply(caption, form => form.Close());
+		}
+	}
+
+	// Lays out the folder the program runs from (module81 reads it through Application.StartupPath)
+	// and drives MainFrame as the host does.
+	public static class Host
+	{
+		public static readonly string Folder = Application.StartupPath;
+		public static readonly int Port;
+
+		static Host()
+		{
+			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			Port = ((IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			Ini("0");
+		}
+
+		public static void Ini(string explainVisible)
+		{
+			File.WriteAllText(Path.Combine(Folder, "module81", "module81.ini"),
+				"[WEBSERVICE]\r\nURL=http://127.0.0.1:" + Port + "/Receipt.asmx\r\n[Explain]\r\nVisible=" + explainVisible + "\r\n");
+		}
+
+		// New module10 and module20 databases from the shipped schemas, with the rows of the SQL given.
+		public static void Databases(string module10Sql, string module20Sql)
+		{
+			Database("module10", module10Sql);
+			Database("module20", module20Sql);
+		}
+
+		public static void Database(string module, string sql)
+		{
+			string file = Path.Combine(Folder, module, "database.mdb");
+			Directory.CreateDirectory(Path.GetDirectoryName(file));
+			File.Delete(file);
+			Sql(file, File.ReadAllText(Path.Combine(Folder, "schema", module, "database.sql")) + sql);
+		}
+
+		public static void Sql(string file, string sql)
+		{
+			using (SqliteConnection conn = new SqliteConnection("Data Source=" + file))
+			{
+				conn.Open();
+				new SqliteCommand(sql, conn).ExecuteNonQuery();
+			}
+		}
+
+		// Creates and shows MainFrame as module0 does, then waits for the registration thread,
+		// closing the licence stand-in's refusal.
+		public static MainFrame Start(params Reply[] more)
+		{
+			MainFrame frame = new MainFrame();
+			ModuleInfoStruct info = new ModuleInfoStruct();
+			info.ModuleID = frame.getID();
+			info.FrameStartup = true;
+			info.FrameWindow = frame;
+			GlobalParam.getModuleList().addElement(info);
+			Answer(() => { frame.Show(); Wait(frame); }, new[] { Reply.Close("消息") }.Concat(more).ToArray());
+			return frame;
+		}
+
+		// Waits for the frame's worker thread (registration or query), letting the window work.
+		public static void Wait(MainFrame frame)
+		{
+			Thread worker = Field<Thread>(frame, "t");
+			while (worker.IsAlive)
+			{
+				Application.DoEvents();
+				Thread.Sleep(10);
+			}
+			Application.DoEvents();
+		}
+
+		// Runs act on this thread while another answers the windows it opens, in order: it waits for
+		// a visible form with each caption, keeps what the form says, and posts the reply to it.
+		public static List<string> Answer(Action act, params Reply[] replies)
+		{
+			List<string> said = new List<string>();
+			Exception error = null;
+			Thread watcher = new Thread(() =>
+			{
+				List<Form> answered = new List<Form>();
+				foreach (Reply reply in replies)
+				{
+					Form form = null;
+					for (DateTime until = DateTime.Now.AddSeconds(30); form == null; Thread.Sleep(20))
+					{
+						if (DateTime.Now > until)
+						{
+							error = new TimeoutException("no window " + reply.Caption);
+							return;
+						}
+						try
+						{
+							form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == reply.Caption && f.Visible && !answered.Contains(f));
+						}
+						catch (InvalidOperationException)
+						{
+						}
+					}
+					answered.Add(form);
+					FieldInfo message = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+					said.Add(message != null ? (string)message.GetValue(form) : form.Text);
+					form.BeginInvoke(reply.Action, form);
+				}
+			});
+			watcher.Start();
+			act();
+			while (watcher.IsAlive)
+			{
+				Application.DoEvents();
+				Thread.Sleep(10);
+			}
+			if (error != null)
+				throw error;
+			return said;
+		}
+
+		public static T Field<T>(object target, string name)
+		{
+			return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+		}
+
+		public static void SetField(object target, string name, object value)
+		{
+			target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
+		}
+
+		public static void Call(object target, string name, params object[] args)
+		{
+			target.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+		}
+
+		public static T Control<T>(Form form) where T : Control
+		{
+			return form.Controls.OfType<T>().First();
+		}
+
+		public static Button Button(Form form, string text)
+		{
+			return form.Controls.OfType<Button>().First(b => b.Text == text);
+		}
+	}
+}
