@@ -94,15 +94,11 @@ namespace tests
 			return frame;
 		}
 
-		// Waits for the frame's worker thread (registration or query), letting the window work.
+		// Waits for the frame's worker thread (registration or query). This thread handles no window
+		// events meanwhile: under Mono, X calls from two threads at once can crash.
 		public static void Wait(MainFrame frame)
 		{
-			Thread worker = Field<Thread>(frame, "t");
-			while (worker.IsAlive)
-			{
-				Application.DoEvents();
-				Thread.Sleep(10);
-			}
+			Field<Thread>(frame, "t").Join();
 			Application.DoEvents();
 		}
 
@@ -164,6 +160,16 @@ namespace tests
 		public static void Call(object target, string name, params object[] args)
 		{
 			target.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+		}
+
+		// Clicks a control of the frame: a radio button is checked, then the control's Click handler
+		// runs (Mono's PerformClick may pass over a control while another thread's dialog closes).
+		public static void Click(MainFrame frame, string name)
+		{
+			RadioButton radio = Field<object>(frame, name) as RadioButton;
+			if (radio != null)
+				radio.Checked = true;
+			Call(frame, name + "_Click", null, EventArgs.Empty);
 		}
 
 		public static T Control<T>(Form form) where T : Control

@@ -60,14 +60,14 @@ namespace tests
 
 			List<string> said = Host.Answer(() =>
 			{
-				Host.Field<Button>(frame, "BTT_Search").PerformClick();
+				Host.Click(frame, "BTT_Search");
 				Host.Wait(frame);
 			}, Reply.Close("消息"));
 			Assert.Equal(new[] { "注册服务器连接失败，无法完成查询！" }, said);
 			Assert.Null(Host.Field<DataSet>(frame, "ds"));
 			Assert.Empty(Host.Field<ListView>(frame, "CertList").Items);
 
-			said = Host.Answer(() => Host.Field<Button>(frame, "button1").PerformClick(),
+			said = Host.Answer(() => Host.Click(frame, "button1"),
 				new Reply("软件激活", form =>
 				{
 					Host.Control<TextBox>(form).Text = "0123-4567";
@@ -85,13 +85,13 @@ namespace tests
 			MainFrame frame = Host.Start();
 			TextBox regNo = Host.Field<TextBox>(frame, "txtDeclNo");
 
-			Host.Field<RadioButton>(frame, "rb_Decl").PerformClick();
+			Host.Click(frame, "rb_Decl");
 			Assert.Equal(5, Host.Field<ListView>(frame, "CertList").Columns.Count);
 			Assert.Equal("4400900001", regNo.Text);
 
 			Host.Sql(Path.Combine(Host.Folder, "module10", "database.mdb"), "DELETE FROM CiqS_Ent_Info WHERE Ent_Kind=1");
-			Host.Field<RadioButton>(frame, "rb_Orinet").PerformClick();
-			Host.Field<RadioButton>(frame, "rb_Decl").PerformClick();
+			Host.Click(frame, "rb_Orinet");
+			Host.Click(frame, "rb_Decl");
 			Assert.Equal("无", regNo.Text);
 		}
 
@@ -132,7 +132,7 @@ namespace tests
 			Host.Databases(Areas + "INSERT INTO ciq_in_apl VALUES('A001');" +
 				"INSERT INTO ciq_out_apl VALUES('A002'),('B100');INSERT INTO ciq_pack_apl VALUES('A003');", Registrations);
 			MainFrame frame = Host.Start();
-			Host.Field<RadioButton>(frame, "rb_Decl").PerformClick();
+			Host.Click(frame, "rb_Decl");
 			LookUp(frame, "选择报检序号", "没有报检序号可以选择！", "10", "B100");
 		}
 
@@ -168,7 +168,7 @@ namespace tests
 				Host.Ini("0");
 			}
 
-			Host.Answer(() => Host.Call(frame, "label8_Click", null, EventArgs.Empty), new Reply("证书回执查询系统 V1.0 软件说明", read));
+			Host.Answer(() => Host.Click(frame, "label8"), new Reply("证书回执查询系统 V1.0 软件说明", read));
 			Assert.Equal(2, shown.Count);
 			Assert.All(shown, lines => Assert.Equal(expected, lines.Take(expected.Length)));
 		}
