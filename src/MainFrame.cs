@@ -306,10 +306,10 @@ namespace module81
 				    				
 				    				item1.SubItems.Add(dr["rec_date"].ToString());
 				    				item1.SubItems.Add(dr["action_date"].ToString());
-				    				// "1900-1-1 0:00:00" marks a certificate not yet issued, and
-				    				// such rows show an empty cell. The match is made on ToString
-				    				// output, so it depends on the current culture's date format.
-				    				if(dr["issuer_date"].ToString()!="1900-1-1 0:00:00")
+				    				// 1900-1-1 marks a certificate not yet issued, and such rows
+				    				// show an empty cell. Both sides are printed by ToString in the
+				    				// current culture, as GetRegistData compares its end date.
+				    				if(dr["issuer_date"].ToString()!=new DateTime(1900,1,1).ToString())
                                         item1.SubItems.Add(dr["issuer_date"].ToString());
 				    				else
 				    					item1.SubItems.Add("");                                  

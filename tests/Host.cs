@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -78,6 +79,26 @@ namespace tests
 				conn.Open();
 				new SqliteCommand(sql, conn).ExecuteNonQuery();
 			}
+		}
+
+		// Starts the receipt service stand-in on the ini's port over a new store with the rows of the SQL given.
+		public static Process Service(string sql)
+		{
+			string store = Path.Combine(Folder, "receipts.db");
+			File.Delete(store);
+			Sql(store, File.ReadAllText(Path.Combine(Folder, "receipts.sql")) + sql);
+			Process service = Process.Start(new ProcessStartInfo("mono", "ReceiptService.exe http://127.0.0.1:" + Port + "/ receipts.db") { UseShellExecute = false, WorkingDirectory = Folder });
+			for (DateTime until = DateTime.Now.AddSeconds(20); ; Thread.Sleep(100))
+				try
+				{
+					new TcpClient("127.0.0.1", Port).Close();
+					return service;
+				}
+				catch (SocketException)
+				{
+					if (DateTime.Now > until)
+						throw;
+				}
 		}
 
 		// Creates and shows MainFrame as module0 does, then waits for the registration thread,
