@@ -384,7 +384,7 @@ namespace module81
                         else if (datatable.Columns[j].ColumnName == "CERT_KIND")
                             worksheet.Cells[i + 4, j + 1] = (datatable.Rows[i][j].ToString() == "G" ? "FORM A" : "CO");
                         else if ((datatable.Columns[j].ColumnName == "REC_DATE") || ((datatable.Columns[j].ColumnName == "ACTION_DATE")) || ((datatable.Columns[j].ColumnName == "ISSUER_DATE")))
-                            worksheet.Cells[i + 4, j + 1] = (datatable.Rows[i][j].ToString() != new DateTime(1900, 1, 1).ToString() ? String.Format("{0:yyyy-MM-dd hh:mm:ss}", datatable.Rows[i][j]) : "");
+                            worksheet.Cells[i + 4, j + 1] = (datatable.Rows[i][j].ToString() != new DateTime(1900, 1, 1).ToString() ? String.Format("{0:yyyy-MM-dd HH:mm:ss}", datatable.Rows[i][j]) : "");
                         else
                             worksheet.Cells[i + 4, j + 1] = datatable.Rows[i][j].ToString();
                         worksheet.get_Range(worksheet.Cells[i + 4, j + 1], worksheet.Cells[i + 4, j + 1]).Font.Size = 9;//字体

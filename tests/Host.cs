@@ -68,8 +68,21 @@ namespace tests
 		{
 			string file = Path.Combine(Folder, module, "database.mdb");
 			Directory.CreateDirectory(Path.GetDirectoryName(file));
-			File.Delete(file);
-			Sql(file, File.ReadAllText(Path.Combine(Folder, "schema", module, "database.sql")) + sql);
+			Store(file, File.ReadAllText(Path.Combine(Folder, "schema", module, "database.sql")) + sql);
+		}
+
+		// Empties the file in place, as the program may still hold it open, then runs the SQL.
+		public static void Store(string file, string sql)
+		{
+			using (SqliteConnection conn = new SqliteConnection("Data Source=" + file))
+			{
+				conn.Open();
+				SqliteDataReader tables = new SqliteCommand("SELECT name FROM sqlite_master WHERE type='table'", conn).ExecuteReader();
+				while (tables.Read())
+					sql = "DROP TABLE " + tables.GetString(0) + ";" + sql;
+				tables.Close();
+			}
+			Sql(file, sql);
 		}
 
 		public static void Sql(string file, string sql)
@@ -84,9 +97,7 @@ namespace tests
 		// Starts the receipt service stand-in on the ini's port over a new store with the rows of the SQL given.
 		public static Process Service(string sql)
 		{
-			string store = Path.Combine(Folder, "receipts.db");
-			File.Delete(store);
-			Sql(store, File.ReadAllText(Path.Combine(Folder, "receipts.sql")) + sql);
+			Store(Path.Combine(Folder, "receipts.db"), File.ReadAllText(Path.Combine(Folder, "receipts.sql")) + sql);
 			Process service = Process.Start(new ProcessStartInfo("mono", "ReceiptService.exe http://127.0.0.1:" + Port + "/ receipts.db") { UseShellExecute = false, WorkingDirectory = Folder });
 			for (DateTime until = DateTime.Now.AddSeconds(20); ; Thread.Sleep(100))
 				try
@@ -111,15 +122,25 @@ namespace tests
 			info.FrameStartup = true;
 			info.FrameWindow = frame;
 			GlobalParam.getModuleList().addElement(info);
-			Answer(() => { frame.Show(); Wait(frame); }, new[] { Reply.Close("消息") }.Concat(more).ToArray());
+			// The refusal is answered once Load is done: under Mono, the registration thread changing
+			// the controls while Load lays them out can fail.
+			frame.Show();
+			Answer(() => Wait(frame), new[] { Reply.Close("消息") }.Concat(more).ToArray());
 			return frame;
 		}
 
-		// Waits for the frame's worker thread (registration or query). This thread handles no window
-		// events meanwhile: under Mono, X calls from two threads at once can crash.
+		// Waits for the frame's worker thread (registration or query). Under Mono, X calls from two
+		// threads at once can fail, so this thread handles the window's events only once the worker
+		// has run for a while, as it may then be waiting for them.
 		public static void Wait(MainFrame frame)
 		{
-			Field<Thread>(frame, "t").Join();
+			Thread worker = Field<Thread>(frame, "t");
+			for (int slice = 0; !worker.Join(slice < 50 ? 100 : 10); slice++)
+			{
+				Assert.True(slice < 5000, "the worker thread is still running");
+				if (slice >= 50)
+					Application.DoEvents();
+			}
 			Application.DoEvents();
 		}
 

@@ -11,7 +11,7 @@ namespace tests
 {
 	// Searching receipts through the receipt service stand-in, behind the licence: each test sets
 	// softstate to 1 once the registration thread has ended.
-	public class SearchTests : IDisposable
+	public partial class SearchTests : IDisposable
 	{
 		public const string Certificates =
 			"INSERT INTO ORI_RECEIPT VALUES('C1','G','0','2026-03-05 14:30:00','2026-03-06 09:00:00','2026-03-07 10:00:00','张三','020-1','1','回执一','440300','4400600001');" +
