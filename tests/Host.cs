@@ -81,8 +81,8 @@ namespace tests
 				while (tables.Read())
 					sql = "DROP TABLE " + tables.GetString(0) + ";" + sql;
 				tables.Close();
+				new SqliteCommand(sql, conn).ExecuteNonQuery();
 			}
-			Sql(file, sql);
 		}
 
 		public static void Sql(string file, string sql)
