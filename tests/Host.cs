@@ -122,9 +122,14 @@ namespace tests
 			info.FrameStartup = true;
 			info.FrameWindow = frame;
 			GlobalParam.getModuleList().addElement(info);
-			// The refusal is answered once Load is done: under Mono, the registration thread changing
-			// the controls while Load lays them out can fail.
+			// Load starts the registration thread; here it runs GetRegistData once Load is done, as with
+			// a slow registration server: under Mono, its dialog changing the form while Load lays the
+			// controls out can fail.
+			ManualResetEvent loaded = new ManualResetEvent(false);
+			ThreadStart registration = (ThreadStart)Delegate.CreateDelegate(typeof(ThreadStart), frame, "GetRegistData");
+			SetField(frame, "t", new Thread(() => { loaded.WaitOne(); registration(); }));
 			frame.Show();
+			loaded.Set();
 			Answer(() => Wait(frame), new[] { Reply.Close("消息") }.Concat(more).ToArray());
 			return frame;
 		}
