@@ -274,6 +274,8 @@ namespace module81
         /// </summary>
         public static void OrinctDataToExcel(DataTable datatable)
         {
+            // The EXCEL processes already running are the user's own, and the cleanup leaves them.
+            Process[] runningExcel = Process.GetProcessesByName("EXCEL");
             // 设置Excel标头
             try
             {
@@ -421,17 +423,17 @@ namespace module81
                 xlApp.Quit();
                 GC.Collect();
                 xlApp = null;
-                // This closes or kills every process named EXCEL, not only the instance started
-                // here.
-                KillProcess("EXCEL");
-                MessageBox.Show("EXCEL文档导出成功！", "导出成功", System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Information);
+                // This closes or kills the EXCEL processes started since the export began.
+                KillProcess("EXCEL", runningExcel);
+                if (fileSaved)
+                    MessageBox.Show("EXCEL文档导出成功！", "导出成功", System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Information);
                 #endregion
             }
             catch (Exception)
             {
                 // The same cleanup runs on any failure, including the index errors raised by
                 // tables with fewer columns than the fixed layout expects.
-                KillProcess("EXCEL");
+                KillProcess("EXCEL", runningExcel);
                 MessageBox.Show("导出错误，请检查是否存在流程信息！");
             }
             finally
@@ -446,6 +448,8 @@ namespace module81
         /// </summary>
         public static void DeclDataToExcel(DataTable datatable)
         {
+            // The EXCEL processes already running are the user's own, and the cleanup leaves them.
+            Process[] runningExcel = Process.GetProcessesByName("EXCEL");
             // 设置Excel标头
             try
             {
@@ -543,14 +547,15 @@ namespace module81
                 xlApp.Quit();
                 GC.Collect();
                 xlApp = null;
-                // Every EXCEL process on the machine is closed or killed here.
-                KillProcess("EXCEL");
-                MessageBox.Show("EXCEL文档导出成功！", "导出成功", System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Information);
+                // The EXCEL processes started since the export began are closed or killed here.
+                KillProcess("EXCEL", runningExcel);
+                if (fileSaved)
+                    MessageBox.Show("EXCEL文档导出成功！", "导出成功", System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Information);
                 #endregion
             }
             catch (Exception)
             {
-                KillProcess("EXCEL");
+                KillProcess("EXCEL", runningExcel);
                 MessageBox.Show("导出错误，请检查是否存在流程信息！");
             }
             finally
@@ -562,7 +567,8 @@ namespace module81
         /// 关闭Excel进程 
         /// </summary> 
         /// <param name="processName">进程名称</param> 
-        private static void KillProcess(string processName)
+        /// <param name="running">the processes of that name to leave running</param>
+        private static void KillProcess(string processName, Process[] running)
         {
             System.Diagnostics.Process myproc = new System.Diagnostics.Process();
             try
@@ -571,7 +577,7 @@ namespace module81
                 // main window could take the request. Exceptions, such as a process that has
                 // already exited, are ignored.
                 foreach (Process thisproc in Process.GetProcessesByName(processName))
-                    if (!thisproc.CloseMainWindow())
+                    if (!Array.Exists(running, other => other.Id == thisproc.Id) && !thisproc.CloseMainWindow())
                         thisproc.Kill();
             }
             catch (Exception)

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -42,6 +43,10 @@ namespace tests
 		{
 			MainFrame frame = Start(Certificates);
 			Search(frame);
+			// An Excel that the user has open stays open.
+			string excel = Path.Combine(Host.Folder, "EXCEL");
+			File.Copy("/bin/sleep", excel, true);
+			Process usersExcel = Process.Start(excel, "20");
 
 			Assert.Equal(new[]
 			{
@@ -53,6 +58,8 @@ namespace tests
 				"C3\tCO\t重发证\t2026-03-07 08:00:00\t2026-03-07 09:30:00\t2026-03-08 10:00:00\t王五\t020-3\t缓证",
 				"C4\tFORM A\t新证\t2026-03-10 23:00:00\t2026-03-10 23:30:00\t\t赵六\t020-4\t待审",
 			}, Export(frame, "证书回执信息"));
+			Assert.False(usersExcel.HasExited);
+			usersExcel.Kill();
 		}
 
 		[Fact]
