@@ -246,13 +246,18 @@ namespace module81
 		private void SetDataToList(int Flag)
 		{
             //清空列表
+			// Search runs this on its own thread, and the web service is waited for there. The list,
+			// the receipt box and the messages belong to the window's thread.
+			this.Invoke(new MethodInvoker(delegate
+			{
 			this.CertList.Items.Clear();
 			this.TB_ReceiptInfo.Text = "";
+			}));
             //判断申请时间是否正常
 			if(dtpFirst.Value >dtpLast.Value)
-				MessageBox.Show("查询条件不正确，开始时间应小于结束时间！","消息",MessageBoxButtons.OK,MessageBoxIcon.Information);
+				this.Invoke(new MethodInvoker(delegate { MessageBox.Show("查询条件不正确，开始时间应小于结束时间！","消息",MessageBoxButtons.OK,MessageBoxIcon.Information); }));
 			else if(this.cmbArea.Text=="")
-				MessageBox.Show("请选择正确的地区！","消息",MessageBoxButtons.OK,MessageBoxIcon.Information);
+				this.Invoke(new MethodInvoker(delegate { MessageBox.Show("请选择正确的地区！","消息",MessageBoxButtons.OK,MessageBoxIcon.Information); }));
 			else
 			{
                 //得到查询的参数
@@ -267,7 +272,7 @@ namespace module81
 				// The 31-day limit applies only when no number is entered. A query for one
 				// certificate or declaration may cover any span.
 				if(tsTime.TotalDays >31 && this.cB_CertNo.Text=="")
-					MessageBox.Show("时间间隔必须小于31天！","消息",MessageBoxButtons.OK,MessageBoxIcon.Information);
+					this.Invoke(new MethodInvoker(delegate { MessageBox.Show("时间间隔必须小于31天！","消息",MessageBoxButtons.OK,MessageBoxIcon.Information); }));
 				else
 				{
                     // SelectedValue is the Org_Code column bound in GetOrintAreaData. Single
@@ -280,6 +285,8 @@ namespace module81
                             string  sCertNo = this.cB_CertNo.Text.Replace("'", "''");
                             string sRegNo = this.cmbRegNo.Text.Replace("'", "''");
 				    		ds = this.GetOrinetDataFormWevService(sCertNo,sRegNo,dtFirstTime,dtLastTime,sArea);
+				    		this.Invoke(new MethodInvoker(delegate
+				    		{
 				    		if(ds!=null)
 				    		{
 				    			foreach(DataRow dr in ds.Tables["Orinet"].Rows)
@@ -343,6 +350,7 @@ namespace module81
 				    		}
 				    		else
 				    			MessageBox.Show("查询出现错误！","消息",MessageBoxButtons.OK,MessageBoxIcon.Information);
+				    		}));
 				    		break;
 				    	case 1:
 				    		sCertNo = this.cB_CertNo.Text.Replace("'", "''");
@@ -353,6 +361,8 @@ namespace module81
 				    		sRegNo = new EntRegNo().GetEntRegNo().Replace("'", "''");
 				    		
 				    		ds=this.GetDeclDataFormWevService(sCertNo, sRegNo, dtFirstTime ,dtLastTime,sArea);
+				    		this.Invoke(new MethodInvoker(delegate
+				    		{
 				    		if(ds!=null)
 				    		{
 				    			foreach(DataRow dr in ds.Tables["Decl"].Rows)
@@ -369,6 +379,7 @@ namespace module81
 				    		}
 				    		else
 				    			MessageBox.Show("查询出现错误！","消息",MessageBoxButtons.OK,MessageBoxIcon.Information);
+				    		}));
 				    		break;
 				    	default:
 				    		break;
@@ -874,7 +885,7 @@ namespace module81
 					// The 1900-1-1 value set above means no end date was returned, so the label
 					// keeps its default text.
 					if(UseEndTime.ToString()!=new DateTime(1900,1,1).ToString())
-						this.lblUseEndTime.Text = "您的软件使用期限为："+UseEndTime.ToString("yyyy年MM月dd日")+"。";
+						this.Invoke(new MethodInvoker(delegate { this.lblUseEndTime.Text = "您的软件使用期限为："+UseEndTime.ToString("yyyy年MM月dd日")+"。"; }));
 				}
 				else
 				{
@@ -884,7 +895,10 @@ namespace module81
 				}	
 
 				// The controls are enabled even when registration failed. Search checks softstate
-				// before querying.
+				// before querying. This thread hands the controls and the description dialog to the
+				// window's thread.
+				this.Invoke(new MethodInvoker(delegate
+				{
 				this.BTT_Search.Enabled = true;
 				this.BTT_Export.Enabled = true;
 				this.button1.Enabled = true;
@@ -908,16 +922,24 @@ namespace module81
 
                     frmE.Owner = null;
                 }
+				}));
+			}
+			catch(System.Threading.ThreadAbortException)
+			{
+				// MainFrame_Closed aborts the thread: the window is going, so nothing is shown.
 			}
 			catch(Exception)
 			{
 				// Any failure in the registration step leaves softstate at -2, which Search treats
 				// as a failed server connection.
 				softstate = -2;
+				this.Invoke(new MethodInvoker(delegate
+				{
 				this.label6.Text = "注册服务器连接失败！";
 				MessageBox.Show("注册服务器连接失败！","消息",MessageBoxButtons.OK,MessageBoxIcon.Information);
 
 				this.stbQuan.Panels[0].Text ="注册失败。";
+				}));
 			}		
 			finally
 			{}		
@@ -970,17 +992,25 @@ namespace module81
 				}
 				else if(softstate==2)
 				{
+					this.Invoke(new MethodInvoker(delegate
+					{
 					MessageBox.Show("软件已过期目前无法使用，请联系销售商！","消息",MessageBoxButtons.OK,MessageBoxIcon.Information);
 					this.stbQuan.Panels[0].Text = "软件已过期目前无法使用，请联系销售商！";
 					this.stbQuan.Panels[1].Text = "";
+					}));
 				}
 				else
 				{
+					this.Invoke(new MethodInvoker(delegate
+					{
 					MessageBox.Show("注册服务器连接失败，无法完成查询！","消息",MessageBoxButtons.OK,MessageBoxIcon.Information);
 					this.stbQuan.Panels[0].Text = "注册服务器连接失败，无法完成查询！";
 					this.stbQuan.Panels[1].Text = "";
+					}));
 				}
 
+				this.Invoke(new MethodInvoker(delegate
+				{
 				this.label6.Text ="";
 				this.label6.Visible = false;
 				this.BTT_Search.Enabled = true;
@@ -991,13 +1021,25 @@ namespace module81
 				TimeSpan tsTime = dtEndTime-dtStartTime;
 
 				this.stbQuan.Panels[0].Text = "数量： "+CertList.Items.Count;
-				// A TimeSpan prints as hh:mm:ss.fffffff, so the first 11 characters give, for
-				// example, "00:00:01.234".
-				this.stbQuan.Panels[1].Text = "用时： "+tsTime.ToString().Substring(0,11);
+				// Hours, minutes, seconds and hundredths, for example "00:00:01.23".
+				this.stbQuan.Panels[1].Text = "用时： "+tsTime.ToString(@"hh\:mm\:ss\.ff");
+				}));
+			}
+			catch(System.Threading.ThreadAbortException)
+			{
+				// MainFrame_Closed aborts the thread: the window is going, so nothing is shown.
 			}
 			catch(Exception ex)
 			{
 				Console.Write(ex.Message);
+				// A failed search says so in label6 and turns searching and the mode buttons back on.
+				this.Invoke(new MethodInvoker(delegate
+				{
+					this.label6.Text = "查询出现错误！";
+					this.BTT_Search.Enabled = true;
+					this.rb_Orinet.Enabled = true;
+					this.rb_Decl.Enabled = true;
+				}));
 			}
 		}
 
@@ -1095,11 +1137,15 @@ namespace module81
 				int intRet = reg.EntRegist(EntNo,EntName,CpuCode,SoftId,SoftName);
 
 				if(intRet ==-2)
-					MessageBox.Show("软件在注册过程中发生了错误，请您重新进入！","消息",MessageBoxButtons.OK,MessageBoxIcon.Information);
+					this.Invoke(new MethodInvoker(delegate { MessageBox.Show("软件在注册过程中发生了错误，请您重新进入！","消息",MessageBoxButtons.OK,MessageBoxIcon.Information); }));
+			}
+			catch(System.Threading.ThreadAbortException)
+			{
+				// MainFrame_Closed aborts the thread: the window is going, so nothing is shown.
 			}
 			catch
 			{
-				MessageBox.Show("软件在注册过程中发生了错误，请您重新进入！","消息",MessageBoxButtons.OK,MessageBoxIcon.Information);
+				this.Invoke(new MethodInvoker(delegate { MessageBox.Show("软件在注册过程中发生了错误，请您重新进入！","消息",MessageBoxButtons.OK,MessageBoxIcon.Information); }));
 			}
 		}
 
@@ -1154,6 +1200,7 @@ namespace module81
                 dadtl.SelectCommand.Parameters.AddWithValue("@CertNo2", sCertNoPart);
                 dadtl.SelectCommand.Parameters.AddWithValue("@CertNo3", sCertNoPart);
                 dadtl.Fill(dtblData);
+                conn.Close();
 
                 int iRowCount = dtblData.Rows.Count;
 
@@ -1234,6 +1281,7 @@ namespace module81
                 dadtl.SelectCommand.Parameters.AddWithValue("@DeclNo2", sDeclNoPart);
                 dadtl.SelectCommand.Parameters.AddWithValue("@DeclNo3", sDeclNoPart);
                 dadtl.Fill(dtblData);
+                conn.Close();
 
                 int iRowCount = dtblData.Rows.Count;
 
@@ -1295,8 +1343,10 @@ namespace module81
 		{
             DataTable dtblArea = (DataTable)this.cmbArea.DataSource;
 			// RowFilter uses DataView expression syntax, so quotes are doubled there too. The
-			// filter is a prefix match on Org_Code, and an empty box shows every row.
-			dtblArea.DefaultView.RowFilter =  "Org_Code like '"+this.txtArea.Text.Replace("'","''")+"%'";
+			// filter is a prefix match on Org_Code, and an empty box shows every row. Without the
+			// area table (its query failed at load) there is nothing to filter.
+			if(dtblArea != null)
+				dtblArea.DefaultView.RowFilter =  "Org_Code like '"+this.txtArea.Text.Replace("'","''")+"%'";
 			
 		}
 

@@ -49,6 +49,8 @@ namespace tests
 			Port = ((IPEndPoint)free.LocalEndpoint).Port;
 			free.Stop();
 			Ini("0");
+			// As on .NET under a debugger: a control touched from another thread than its window's throws.
+			System.Windows.Forms.Control.CheckForIllegalCrossThreadCalls = true;
 		}
 
 		public static void Ini(string explainVisible)
@@ -123,8 +125,8 @@ namespace tests
 			info.FrameWindow = frame;
 			GlobalParam.getModuleList().addElement(info);
 			// Load starts the registration thread; here it runs GetRegistData once Load is done, as with
-			// a slow registration server: under Mono, its dialog changing the form while Load lays the
-			// controls out can fail.
+			// a slow registration server: under Mono, while Load runs, Invoke from another thread runs
+			// the call on that thread instead of the window's.
 			ManualResetEvent loaded = new ManualResetEvent(false);
 			ThreadStart registration = (ThreadStart)Delegate.CreateDelegate(typeof(ThreadStart), frame, "GetRegistData");
 			SetField(frame, "t", new Thread(() => { loaded.WaitOne(); registration(); }));
@@ -134,17 +136,15 @@ namespace tests
 			return frame;
 		}
 
-		// Waits for the frame's worker thread (registration or query). Under Mono, X calls from two
-		// threads at once can fail, so this thread handles the window's events only once the worker
-		// has run for a while, as it may then be waiting for them.
+		// Waits for the frame's worker thread (registration or query), handling the window's events,
+		// as the worker hands its changes to the window's thread.
 		public static void Wait(MainFrame frame)
 		{
 			Thread worker = Field<Thread>(frame, "t");
-			for (int slice = 0; !worker.Join(slice < 50 ? 100 : 10); slice++)
+			for (int slice = 0; !worker.Join(10); slice++)
 			{
 				Assert.True(slice < 5000, "the worker thread is still running");
-				if (slice >= 50)
-					Application.DoEvents();
+				Application.DoEvents();
 			}
 			Application.DoEvents();
 		}
