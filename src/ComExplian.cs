@@ -66,9 +66,9 @@ namespace module81
         /// <summary>
         /// 获取检验检疫机构代码 新版本
         /// </summary>
-        /// <param name="OrintNo">登记号</param>
+        /// <param name="RegNo">登记号</param>
         /// <returns></returns>
-        public string GetEntRegAreaCode(string OrintNo)
+        public string GetEntRegAreaCode(string RegNo)
         {
             try
             {
@@ -81,7 +81,7 @@ namespace module81
                 {
                     ObjConn.Open();
                     OleDbCommand Objcommand = new OleDbCommand(strSQL, ObjConn);
-                    Objcommand.Parameters.AddWithValue("@REG_NO", OrintNo == null ? "" : OrintNo);
+                    Objcommand.Parameters.AddWithValue("@REG_NO", RegNo == null ? "" : RegNo);
                     // If no row matches, ExecuteScalar returns null and ToString throws, which
                     // sends control to the fallback below.
                     strData = Objcommand.ExecuteScalar().ToString();
@@ -272,14 +272,14 @@ namespace module81
         /// For example, an 11-column table gives 9 sheet columns, matching the 9 headers written
         /// from the 10-name array.
         /// </summary>
-        public static void OrinctDataToExcel(DataTable datatable)
+        public static void OrinetDataToExcel(DataTable datatable)
         {
             // The EXCEL processes already running are the user's own, and the cleanup leaves them.
             Process[] runningExcel = Process.GetProcessesByName("EXCEL");
             // 设置Excel标头
             try
             {
-                string[] controllname = { "证书号", "种类", "证书状态", "接收时间", "签证时间", "发证时间", "审核人", "联系电话", "审核状态", "回执信息" };
+                string[] headers = { "证书号", "种类", "证书状态", "接收时间", "签证时间", "发证时间", "审核人", "联系电话", "审核状态", "回执信息" };
                 #region Excel 导出操作
                 string filename = "";
                 bool fileSaved = false;
@@ -327,9 +327,9 @@ namespace module81
                 worksheet.get_Range(worksheet.Cells[3, 9], worksheet.Cells[3, 9]).ColumnWidth = 8;
                 worksheet.get_Range(worksheet.Cells[3, 10], worksheet.Cells[3, 10]).ColumnWidth = 30;
                 // 写标题栏
-                for (int i = 0; i <= controllname.Length - 2; i++)
+                for (int i = 0; i <= headers.Length - 2; i++)
                 {
-                    worksheet.Cells[3, i + 1] = controllname[i];
+                    worksheet.Cells[3, i + 1] = headers[i];
                     worksheet.get_Range(worksheet.Cells[3, i + 1], worksheet.Cells[3, i + 1]).Font.Bold = true;//粗体
                     worksheet.get_Range(worksheet.Cells[3, i + 1], worksheet.Cells[3, i + 1]).Font.Size = 9;//字体
                 }
@@ -453,7 +453,7 @@ namespace module81
             // 设置Excel标头
             try
             {
-                string[] controllname = { "录入序号", "接收日期", "回执日期", "回执", "回执信息" };
+                string[] headers = { "录入序号", "接收日期", "回执日期", "回执", "回执信息" };
                 #region Excel 导出操作
                 string filename = "";
                 bool fileSaved = false;
@@ -498,9 +498,9 @@ namespace module81
                 worksheet.get_Range(worksheet.Cells[3, 4], worksheet.Cells[3, 4]).ColumnWidth = 20;
                 worksheet.get_Range(worksheet.Cells[3, 5], worksheet.Cells[3, 5]).ColumnWidth = 40;
                 // 写标题栏
-                for (int i = 0; i <= controllname.Length - 1; i++)
+                for (int i = 0; i <= headers.Length - 1; i++)
                 {
-                    worksheet.Cells[3, i + 1] = controllname[i];
+                    worksheet.Cells[3, i + 1] = headers[i];
                     worksheet.get_Range(worksheet.Cells[3, i + 1], worksheet.Cells[3, i + 1]).Font.Bold = true;//粗体
                     worksheet.get_Range(worksheet.Cells[3, i + 1], worksheet.Cells[3, i + 1]).Font.Size = 9;//字体
                 }

@@ -119,70 +119,70 @@ namespace module81
 			this.ds = null;
 			if(this.CertList.Items.Count>0)
 				this.CertList.Items.Clear();
-			ColumnHeader myCoiumns = new ColumnHeader();
+			ColumnHeader myColumns = new ColumnHeader();
 			switch(Flag)
 			{
 				case 0:
-					myCoiumns.Text = "证书号";
-					myCoiumns.Width = 100;
-					myCoiumns.TextAlign = HorizontalAlignment.Left;
-					this.CertList.Columns.Add(myCoiumns);					
+					myColumns.Text = "证书号";
+					myColumns.Width = 100;
+					myColumns.TextAlign = HorizontalAlignment.Left;
+					this.CertList.Columns.Add(myColumns);					
 
-					myCoiumns = new ColumnHeader();
-					myCoiumns.Text = "类型";
-					myCoiumns.Width = 50;
-					myCoiumns.TextAlign = HorizontalAlignment.Left;
-					this.CertList.Columns.Add(myCoiumns);					
+					myColumns = new ColumnHeader();
+					myColumns.Text = "类型";
+					myColumns.Width = 50;
+					myColumns.TextAlign = HorizontalAlignment.Left;
+					this.CertList.Columns.Add(myColumns);					
 
-					myCoiumns = new ColumnHeader();
-					myCoiumns.Text = "状态";
-					myCoiumns.Width =50;
-					myCoiumns.TextAlign = HorizontalAlignment.Left;
-					this.CertList.Columns.Add(myCoiumns);					
+					myColumns = new ColumnHeader();
+					myColumns.Text = "状态";
+					myColumns.Width =50;
+					myColumns.TextAlign = HorizontalAlignment.Left;
+					this.CertList.Columns.Add(myColumns);					
 
-					myCoiumns = new ColumnHeader();
-					myCoiumns.Text = "接收时间";
-					myCoiumns.Width = 120;
-					myCoiumns.TextAlign = HorizontalAlignment.Left;
-					this.CertList.Columns.Add(myCoiumns);		
+					myColumns = new ColumnHeader();
+					myColumns.Text = "接收时间";
+					myColumns.Width = 120;
+					myColumns.TextAlign = HorizontalAlignment.Left;
+					this.CertList.Columns.Add(myColumns);		
 
-					myCoiumns = new ColumnHeader();
-					myCoiumns.Text = "签证时间";
-					myCoiumns.Width = 120;
-					myCoiumns.TextAlign = HorizontalAlignment.Left;
-					this.CertList.Columns.Add(myCoiumns);
+					myColumns = new ColumnHeader();
+					myColumns.Text = "签证时间";
+					myColumns.Width = 120;
+					myColumns.TextAlign = HorizontalAlignment.Left;
+					this.CertList.Columns.Add(myColumns);
 
-					myCoiumns = new ColumnHeader();
-					myCoiumns.Text = "发证时间";
-					myCoiumns.Width = 120;
-					myCoiumns.TextAlign = HorizontalAlignment.Left;
-					this.CertList.Columns.Add(myCoiumns);
+					myColumns = new ColumnHeader();
+					myColumns.Text = "发证时间";
+					myColumns.Width = 120;
+					myColumns.TextAlign = HorizontalAlignment.Left;
+					this.CertList.Columns.Add(myColumns);
 
-					myCoiumns = new ColumnHeader();
-					myCoiumns.Text = "审核人";
-					myCoiumns.Width = 60;
-					myCoiumns.TextAlign = HorizontalAlignment.Left;
-					this.CertList.Columns.Add(myCoiumns);
+					myColumns = new ColumnHeader();
+					myColumns.Text = "审核人";
+					myColumns.Width = 60;
+					myColumns.TextAlign = HorizontalAlignment.Left;
+					this.CertList.Columns.Add(myColumns);
 
-					myCoiumns = new ColumnHeader();
-					myCoiumns.Text = "联系电话";
-					myCoiumns.Width = 85;
-					myCoiumns.TextAlign = HorizontalAlignment.Left;
-					this.CertList.Columns.Add(myCoiumns);	
+					myColumns = new ColumnHeader();
+					myColumns.Text = "联系电话";
+					myColumns.Width = 85;
+					myColumns.TextAlign = HorizontalAlignment.Left;
+					this.CertList.Columns.Add(myColumns);	
 
-					myCoiumns = new ColumnHeader();
-					myCoiumns.Text = "审核状态";
-					myCoiumns.Width = 75;
-					myCoiumns.TextAlign = HorizontalAlignment.Left;
-					this.CertList.Columns.Add(myCoiumns);	
+					myColumns = new ColumnHeader();
+					myColumns.Text = "审核状态";
+					myColumns.Width = 75;
+					myColumns.TextAlign = HorizontalAlignment.Left;
+					this.CertList.Columns.Add(myColumns);	
 
-					myCoiumns = new ColumnHeader();
-					myCoiumns.Text = "回执信息";
+					myColumns = new ColumnHeader();
+					myColumns.Text = "回执信息";
 					// Width 0 hides this column while keeping the full receipt text in the row.
 					// SetReceiptInfoToUi reads the last column, so this one must stay last.
-					myCoiumns.Width = 0;
-					myCoiumns.TextAlign = HorizontalAlignment.Left;
-					this.CertList.Columns.Add(myCoiumns);	
+					myColumns.Width = 0;
+					myColumns.TextAlign = HorizontalAlignment.Left;
+					this.CertList.Columns.Add(myColumns);	
 
 					//更改标签
 					this.label1.Text = "证 书 号：";
@@ -195,36 +195,36 @@ namespace module81
 					cmbRegNo_SelectedValueChanged(null,null);
 					break;
 				case 1:
-					myCoiumns.Text = "录入序号";
-					myCoiumns.Width = 250;
-					myCoiumns.TextAlign = HorizontalAlignment.Left;
-					this.CertList.Columns.Add(myCoiumns);
+					myColumns.Text = "录入序号";
+					myColumns.Width = 250;
+					myColumns.TextAlign = HorizontalAlignment.Left;
+					this.CertList.Columns.Add(myColumns);
 
-					myCoiumns = new ColumnHeader();
-					myCoiumns.Text = "接收时间";
-					myCoiumns.Width = 145;
-					myCoiumns.TextAlign = HorizontalAlignment.Left;
-					this.CertList.Columns.Add(myCoiumns);
+					myColumns = new ColumnHeader();
+					myColumns.Text = "接收时间";
+					myColumns.Width = 145;
+					myColumns.TextAlign = HorizontalAlignment.Left;
+					this.CertList.Columns.Add(myColumns);
 
-					myCoiumns = new ColumnHeader();
-					myCoiumns.Text = "回执时间";
-					myCoiumns.Width = 145;
-					myCoiumns.TextAlign = HorizontalAlignment.Left;
-					this.CertList.Columns.Add(myCoiumns);
+					myColumns = new ColumnHeader();
+					myColumns.Text = "回执时间";
+					myColumns.Width = 145;
+					myColumns.TextAlign = HorizontalAlignment.Left;
+					this.CertList.Columns.Add(myColumns);
 
-					myCoiumns = new ColumnHeader();
-					myCoiumns.Text = "回执";
-					myCoiumns.Width = 200;
-					myCoiumns.TextAlign = HorizontalAlignment.Left;
-					this.CertList.Columns.Add(myCoiumns);
+					myColumns = new ColumnHeader();
+					myColumns.Text = "回执";
+					myColumns.Width = 200;
+					myColumns.TextAlign = HorizontalAlignment.Left;
+					this.CertList.Columns.Add(myColumns);
 
-					myCoiumns = new ColumnHeader();
-					myCoiumns.Text = "回执信息";
+					myColumns = new ColumnHeader();
+					myColumns.Text = "回执信息";
 					// Like the certificate layout, the hidden receipt column must be the last one
 					// added, because the detail pane reads it by position.
-					myCoiumns.Width = 0;
-					myCoiumns.TextAlign = HorizontalAlignment.Left;
-					this.CertList.Columns.Add(myCoiumns);
+					myColumns.Width = 0;
+					myColumns.TextAlign = HorizontalAlignment.Left;
+					this.CertList.Columns.Add(myColumns);
 
 					//更改标签
 					this.label1.Text = "录入序号：";
@@ -275,7 +275,7 @@ namespace module81
 					this.Invoke(new MethodInvoker(delegate { MessageBox.Show("时间间隔必须小于31天！","消息",MessageBoxButtons.OK,MessageBoxIcon.Information); }));
 				else
 				{
-                    // SelectedValue is the Org_Code column bound in GetOrintAreaData. Single
+                    // SelectedValue is the Org_Code column bound in GetOrinetAreaData. Single
                     // quotes are doubled before the value is sent on.
                     string sArea = this.cmbArea.SelectedValue.ToString().Replace("'", "''");
 
@@ -284,7 +284,7 @@ namespace module81
 				    	case 0:
                             string  sCertNo = this.cB_CertNo.Text.Replace("'", "''");
                             string sRegNo = this.cmbRegNo.Text.Replace("'", "''");
-				    		ds = this.GetOrinetDataFormWevService(sCertNo,sRegNo,dtFirstTime,dtLastTime,sArea);
+				    		ds = this.GetOrinetDataFromWebService(sCertNo,sRegNo,dtFirstTime,dtLastTime,sArea);
 				    		this.Invoke(new MethodInvoker(delegate
 				    		{
 				    		if(ds!=null)
@@ -360,7 +360,7 @@ namespace module81
 				    		// The "无" placeholder therefore never reaches the service.
 				    		sRegNo = new EntRegNo().GetEntRegNo().Replace("'", "''");
 				    		
-				    		ds=this.GetDeclDataFormWevService(sCertNo, sRegNo, dtFirstTime ,dtLastTime,sArea);
+				    		ds=this.GetDeclDataFromWebService(sCertNo, sRegNo, dtFirstTime ,dtLastTime,sArea);
 				    		this.Invoke(new MethodInvoker(delegate
 				    		{
 				    		if(ds!=null)
@@ -811,7 +811,7 @@ namespace module81
 		}
 
 		//获取检验检疫的地区
-		private void GetOrintAreaData()
+		private void GetOrinetAreaData()
 		{			
 			try
 			{
@@ -953,7 +953,7 @@ namespace module81
             //进入注册服务器多线程
 			t.Start();
 		
-			this.GetOrintAreaData();
+			this.GetOrinetAreaData();
 			
 			// The registration list is bound before SetListCertList(0), which reads the selected
 			// value to fill the area code.
@@ -1075,7 +1075,7 @@ namespace module81
 			if(ds!=null)
 			{
 				if(this.rb_Orinet.Checked==true)
-					DataToExcel.OrinctDataToExcel(ds.Tables["Orinet"]);
+					DataToExcel.OrinetDataToExcel(ds.Tables["Orinet"]);
 				else
 					DataToExcel.DeclDataToExcel(ds.Tables["Decl"]);
 			}
@@ -1085,7 +1085,7 @@ namespace module81
 		}
 
 		//通过WEB,SERVICE获取查询到的产地证数据
-		private DataSet  GetOrinetDataFormWevService(string CertNo,string EntRegNo,DateTime FTime,DateTime LTime,string AreaCode)
+		private DataSet  GetOrinetDataFromWebService(string CertNo,string EntRegNo,DateTime FTime,DateTime LTime,string AreaCode)
 		{
 			try
 			{
@@ -1110,7 +1110,7 @@ namespace module81
 		}
 
 		//通过WEB,SERVICE获取查询到的报检数据		
-		private DataSet  GetDeclDataFormWevService(string DeclNo,string EntRegNo,DateTime FTime,DateTime LTime,string AreaCode)
+		private DataSet  GetDeclDataFromWebService(string DeclNo,string EntRegNo,DateTime FTime,DateTime LTime,string AreaCode)
 		{
 			try
 			{
