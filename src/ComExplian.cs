@@ -436,10 +436,6 @@ namespace module81
                 KillProcess("EXCEL", runningExcel);
                 MessageBox.Show("导出错误，请检查是否存在流程信息！");
             }
-            finally
-            {
-
-            }
         }
         /// <summary>
         /// Writes the declaration receipt table to an .xls file. It exports the first Columns.Count
@@ -558,10 +554,6 @@ namespace module81
                 KillProcess("EXCEL", runningExcel);
                 MessageBox.Show("导出错误，请检查是否存在流程信息！");
             }
-            finally
-            {
-
-            }
         }
         /// <summary> 
         /// 关闭Excel进程 
@@ -570,7 +562,6 @@ namespace module81
         /// <param name="running">the processes of that name to leave running</param>
         private static void KillProcess(string processName, Process[] running)
         {
-            System.Diagnostics.Process myproc = new System.Diagnostics.Process();
             try
             {
                 // CloseMainWindow asks the process to close first, and Kill is used only when no

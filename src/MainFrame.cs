@@ -293,7 +293,7 @@ namespace module81
 				    			{
                                     ListViewItem item1 = new ListViewItem(dr["cert_no"].ToString(), 0);
 				    				// Any kind other than "G" is shown as CO.
-				    				if(dr["cert_kind"].ToString().ToString()=="G")
+				    				if(dr["cert_kind"].ToString()=="G")
 				    					item1.SubItems.Add("FORM A");
 				    				else
 				    					item1.SubItems.Add("CO");
@@ -820,9 +820,7 @@ namespace module81
 				// The prefix 44 matches the default text of txtArea, so the unfiltered list and
 				// the initial filter agree.
 				string sql = "SELECT Org_Code,Org_Cname FROM CiqS_T_Org_Info WHERE  Org_Code LIKE '"+44+"%'";				
-				string conn = ConnString.DeclConnStr1;
-				
-				using(OleDbConnection nconn = new OleDbConnection(conn))
+				using(OleDbConnection nconn = new OleDbConnection(ConnString.DeclConnStr1))
 				{
 					OleDbDataAdapter ndta = new OleDbDataAdapter(sql,nconn);
 					nconn.Open();
@@ -1093,14 +1091,12 @@ namespace module81
 
                 localhost.Receipt objRef = new localhost.Receipt(ConnString.URL);
 		
-				IAsyncResult ar ;
-				ar = objRef.BeginGetOrinetData(CertNo,EntRegNo,FTime,LTime,AreaCode,null,null);
+				IAsyncResult ar = objRef.BeginGetOrinetData(CertNo,EntRegNo,FTime,LTime,AreaCode,null,null);
 				// The Begin call is used synchronously. The thread waits for completion, and End
 				// then returns the data set or throws.
 				ar.AsyncWaitHandle.WaitOne();
 
-				DataSet ds = objRef.EndGetOrinetData(ar);
-				return ds;
+				return objRef.EndGetOrinetData(ar);
 			}
 			catch(Exception)
 			{
@@ -1115,12 +1111,10 @@ namespace module81
 			try
 			{
 				localhost.Receipt objRef = new localhost.Receipt(ConnString.URL);
-				IAsyncResult ar ;
-				ar = objRef.BeginGetDeclData(DeclNo,EntRegNo,FTime,LTime,AreaCode,null,null);
+				IAsyncResult ar = objRef.BeginGetDeclData(DeclNo,EntRegNo,FTime,LTime,AreaCode,null,null);
 				ar.AsyncWaitHandle.WaitOne();
 
-				DataSet ds = objRef.EndGetDeclData(ar);
-				return ds;
+				return objRef.EndGetDeclData(ar);
 			}
 			catch 
 			{
@@ -1191,9 +1185,7 @@ namespace module81
                 if (conn.State != ConnectionState.Open)
                     conn.Open();
 
-                OleDbDataAdapter dadtl;
-
-                dadtl = new OleDbDataAdapter(strsql, conn);
+                OleDbDataAdapter dadtl = new OleDbDataAdapter(strsql, conn);
                 // OleDb binds "?" markers by position and ignores the names. The three values fill
                 // the three unioned selects in order.
                 dadtl.SelectCommand.Parameters.AddWithValue("@CertNo1", sCertNoPart);
@@ -1272,9 +1264,7 @@ namespace module81
                 if (conn.State != ConnectionState.Open)
                     conn.Open();
 
-                OleDbDataAdapter dadtl;
-
-                dadtl = new OleDbDataAdapter(strsql, conn);
+                OleDbDataAdapter dadtl = new OleDbDataAdapter(strsql, conn);
                 // Positional parameters again; each must stay in the same order as the three "?"
                 // markers.
                 dadtl.SelectCommand.Parameters.AddWithValue("@DeclNo1", sDeclNoPart);
